@@ -1,0 +1,8 @@
+namespace TowersOfHanoi.Game.Rules;
+
+public enum PegIndex
+{
+    Left,
+    Middle,
+    Right,
+}
