@@ -100,8 +100,8 @@ public partial class MainPage : ContentPage
         if (_board is not null)
             _board.ColorScheme = scheme;
 
-        // Mono and Psychedelia get light page colours; every other scheme gets dark ones.
-        var isLight = scheme is ColorScheme.Mono or ColorScheme.Psychedelia;
+        // Marble and LightGrey get light page colours; every other scheme gets dark ones.
+        var isLight = scheme is ColorScheme.Marble or ColorScheme.LightGrey;
         BackgroundColor = isLight ? Color.FromArgb("#D8D8DC") : Color.FromArgb("#2B1C10");
         CanvasHost.BackgroundColor = isLight ? Color.FromArgb("#C8C8CC") : Color.FromArgb("#1E140C");
     }
@@ -137,7 +137,7 @@ public partial class MainPage : ContentPage
     {
         MovesLabel.Text = $"Moves {FormatCount(_engine.MovesMade)} / {FormatCount(_engine.MinimumMoves)}";
         StopButton.IsEnabled = _engine.Phase == EnginePhase.Solving;
-        SolveButton.IsEnabled = _engine.Phase is EnginePhase.Finished or EnginePhase.Won;
+        SolveButton.IsEnabled = _engine.Phase is EnginePhase.Playing or EnginePhase.Won;
 
         StatusLabel.Text = _engine.Phase switch
         {

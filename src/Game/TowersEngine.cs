@@ -5,14 +5,6 @@ using TowersOfHanoi.Game.Solver;
 
 namespace TowersOfHanoi.Game;
 
-public enum EnginePhase
-{
-    Playing,
-    Animating,
-    Solving,
-    Won,
-}
-
 public sealed class TowersEngine
 {
     /// <summary>

@@ -1,0 +1,10 @@
+namespace TowersOfHanoi;
+
+public partial class UserGuidePage : ContentPage
+{
+    public UserGuidePage()
+    {
+        InitializeComponent();
+        GuideLabel.Text = UserGuide.Text;
+    }
+}
