@@ -54,8 +54,8 @@ public sealed class Host
                 case "click" when w.Length >= 2: Click(string.Join(' ', w[1..])); break;
                 case "set" when w.Length == 3: Set(w[1], w[2]); break;
                 case "tap" when w.Length == 3:
-                    Touch(SKTouchAction.Pressed, w[1], w[2]);
-                    Touch(SKTouchAction.Released, w[1], w[2]);
+                    Board.SendTouch(SKTouchAction.Pressed, Point(w[1], w[2]));
+                    Board.SendTouch(SKTouchAction.Released, Point(w[1], w[2]));
                     break;
                 case "drag" when w.Length == 5: Drag(Point(w[1], w[2]), Point(w[3], w[4])); break;
                 case "wait" when w.Length == 2: Pump(Number(w[1])); break;
@@ -94,8 +94,6 @@ public sealed class Host
             default: throw new ArgumentException($"no slider, picker or switch {name} to set to {value}");
         }
     }
-
-    private void Touch(SKTouchAction action, string x, string y) => Board.SendTouch(action, Point(x, y));
 
     private void Drag(SKPoint from, SKPoint to)
     {
