@@ -40,6 +40,7 @@ namespace TowersOfHanoi
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.AutoScroll = true;
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.ClientSize = new System.Drawing.Size(240, 320);
 
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));

@@ -155,6 +155,7 @@ public class ClassicGameTests : IDisposable
             Move(game, level + 2, 1, 3, 2);
             if (level == 8) break;
             Assert.True(popup.Visible, "complete popup after level " + level);
+            Assert.False(game.HorizontalScroll.Visible || game.VerticalScroll.Visible, "the form fits its client area");
             Tap(game, "pctPopupOk");
             Assert.False(popup.Visible);
         }
