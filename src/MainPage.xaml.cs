@@ -137,7 +137,7 @@ public partial class MainPage : ContentPage
     {
         MovesLabel.Text = $"Moves {FormatCount(_engine.MovesMade)} / {FormatCount(_engine.MinimumMoves)}";
         StopButton.IsEnabled = _engine.Phase == EnginePhase.Solving;
-        SolveButton.IsEnabled = _engine.Phase is EnginePhase.Playing or EnginePhase.Won;
+        SolveButton.IsEnabled = _engine.Phase == EnginePhase.Playing;
 
         StatusLabel.Text = _engine.Phase switch
         {

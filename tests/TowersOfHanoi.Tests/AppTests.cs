@@ -48,6 +48,16 @@ public sealed class AppTests
     }
 
     [Fact]
+    public void SolveFinishesThePuzzleAndIsThenOff()
+    {
+        Run("set SpeedSlider 0.01", "click SettingsButton", "set DisksSlider 2", "click New Game");
+        Run("click Solve", "wait 1");
+        Assert.Equal("Solved in 3 moves. Perfect.", Text("StatusLabel"));
+        Assert.False(_host.Page.FindByName<Button>("SolveButton").IsEnabled);
+        Assert.False(_host.Page.FindByName<Button>("StopButton").IsEnabled);
+    }
+
+    [Fact]
     public void SettingsAreSavedAndApplyOnlyToTheNextGame()
     {
         Run("click SettingsButton");

@@ -96,7 +96,7 @@ public sealed class BoardLayout
         // Stacks are stored top-first but drawn bottom-up. In a stack of 3, index 0 goes in row 2.
         int rowBottomUp = stackCount - 1 - indexFromTop;
         float centerY = PegBottom - (rowBottomUp + 0.5f) * DiskHeight;
-        return (PegX[(int)peg], centerY, 0, DiskHeight);
+        return (PegX[(int)peg], centerY, centerY - DiskHeight * 0.5f, DiskHeight);
     }
 
     /// <summary>
