@@ -22,6 +22,7 @@ namespace TowersOfHanoi
             this.Menu = null;
             this.Text = string.Empty;
             this.ControlBox = false;
+            this.Size = Screen.PrimaryScreen.WorkingArea.Size;
 
             pctbg.Width = this.Width;
             pctbg.Height = this.Height;

@@ -37,6 +37,7 @@ namespace TowersOfHanoi
             this.Menu = null;
             this.Text = string.Empty;
             this.ControlBox = false;
+            this.Size = Screen.PrimaryScreen.WorkingArea.Size;
 
             // Scaling uses the form size as it stands after the window settings above.
             scaleme = new clsScaledSize(this.Width, this.Height);

@@ -24,6 +24,7 @@ namespace TowersOfHanoi
             this.Menu = null;
             this.Text = string.Empty;
             this.ControlBox = false;
+            this.Size = Screen.PrimaryScreen.WorkingArea.Size;
 
             scaleme = new clsScaledSize(this.Width, this.Height);
 

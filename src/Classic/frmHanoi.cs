@@ -60,6 +60,7 @@ namespace TowersOfHanoi
             this.Menu = null;
             this.Text = string.Empty;
             this.ControlBox = false;
+            this.Size = Screen.PrimaryScreen.WorkingArea.Size;
             
             if (selectedlevel != 0)
             {
@@ -426,9 +427,11 @@ namespace TowersOfHanoi
         {
             // The step penalty shrinks as levels rise, because level has not been increased yet:
             // level 1 with 10 steps deducts 10 * 8 = 80, and level 8 deducts 10 * 1 = 10. Steps
-            // and seconds are never reset, so each call deducts the running totals.
+            // and seconds are reset once deducted, so each is charged only once.
             score -= aantalStappen * (aantalLevels - (level - 1));
             score -= (aantalSeconden);
+            aantalStappen = 0;
+            aantalSeconden = 0;
             scoreObject.setScore(score);
             scoreObject.Invalidate();
         }

@@ -29,7 +29,8 @@ namespace TowersOfHanoi
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmHanoi));
-            this.tmr = new System.Windows.Forms.Timer();
+            this.components = new System.ComponentModel.Container();
+            this.tmr = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
             // 
             // tmr

@@ -65,10 +65,15 @@ namespace TowersOfHanoi
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing)
+            {
+                foreach (Image afb in new Image[] { instr, afb1, afb2, afb3, afb4, afb5, afb6, afb7, afb8 }) afb.Dispose();
+            }
         }
         private void InitializeComponent()
         {
-            this.tmr = new System.Windows.Forms.Timer();
+            this.components = new System.ComponentModel.Container();
+            this.tmr = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
             // 
             // tmr

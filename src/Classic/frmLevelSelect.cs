@@ -48,6 +48,7 @@ namespace TowersOfHanoi
             this.Menu = null;
             this.Text = string.Empty;
             this.ControlBox = false;
+            this.Size = Screen.PrimaryScreen.WorkingArea.Size;
 
             // Every size and position below is scaled from a fixed layout by clsScaledSize, using
             // the form size at this point.

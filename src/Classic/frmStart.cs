@@ -36,6 +36,7 @@ namespace TowersOfHanoi
             this.Menu = null;
             this.Text = string.Empty;
             this.ControlBox = false;
+            this.Size = Screen.PrimaryScreen.WorkingArea.Size;
 
             // Scale factors are fixed from the form size at this point, after the window state is
             // set. A later resize does not update any position or size below.

@@ -142,6 +142,7 @@ public class ClassicGameTests : IDisposable
         Assert.Equal(Pixel(TowersOfHanoi.Properties.Resources.tutor1), Pixel(picture.Image));
         Tap(picture);
         Assert.True(instr.IsDisposed);
+        Assert.False(Get<System.Windows.Forms.Timer>(instr, "tmr").Enabled, "the slideshow stops with its form");
     }
 
     [Fact]
@@ -149,6 +150,7 @@ public class ClassicGameTests : IDisposable
     {
         var game = NewGame(Menu());
         var popup = Get<Panel>(game, "pnlPopup");
+        Assert.Equal(Screen.PrimaryScreen.WorkingArea.Size, Get<PictureBox>(game, "pctBg").Size);
         for (int level = 1; level <= 8; level++)
         {
             Assert.Equal(level + 2, Get<int[]>(game, "stok1").Count(d => d != 0));
@@ -170,6 +172,8 @@ public class ClassicGameTests : IDisposable
     public void C5_Training_plays_the_chosen_level_only_and_closes_when_solved()
     {
         Tap(Menu(), "pctnew");
+        // Laid out for the maximized window, not the design size.
+        Assert.Equal(Screen.PrimaryScreen.WorkingArea.Size, Get<PictureBox>(Open<frmGamemode>(), "pctbg").Size);
         Tap(Open<frmGamemode>(), "pcttraining");
         Tap(Open<frmLevelSelect>(), "pct3");
         var game = Open<frmHanoi>();
@@ -232,13 +236,20 @@ public class ClassicGameTests : IDisposable
     public void A_finished_level_adds_its_bonus_less_the_steps_and_starts_the_next_after_OK()
     {
         var game = NewGame(Menu());
+        var score = Get<clsScore>(game, "scoreObject");
         Move(game, 3, 1, 3, 2);
         // 1000 at the start and 1000 at the finish of level 1, less 7 steps * 8.
-        Assert.Equal("1944", Get<string>(Get<clsScore>(game, "scoreObject"), "score"));
+        Assert.Equal("1944", Get<string>(score, "score"));
         Assert.Equal(2, Get<int>(game, "level"));
         Tap(game, "pctPopupOk");
         Assert.Equal(new[] { 10, 9, 8, 7, 0 }, Get<int[]>(game, "stok1").Take(5));
         Assert.Equal(0, Get<int[]>(game, "stok3")[0]);
+        // Level 2 charges only its own 15 steps * 7, and closing after it charges nothing again.
+        Move(game, 4, 1, 3, 2);
+        Assert.Equal("5839", Get<string>(score, "score"));
+        Tap(game, "pctPopupOk");
+        Tap(game, "pctClose");
+        Assert.Equal("8839", Shown(Get<clsEindScore>(Open<frmGewonnen>(), "eindScore")));
     }
 
     [Fact]
