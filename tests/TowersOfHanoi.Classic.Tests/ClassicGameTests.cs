@@ -63,10 +63,12 @@ public class ClassicGameTests : IDisposable
         Move(game, n - 1, via, to, from);
     }
 
-    static frmStart Menu()
+    /// <summary>Mono's sound player can crash on clicks that overlap, so only C2 keeps sound on.</summary>
+    static frmStart Menu(bool sound = false)
     {
         var start = new frmStart();
         start.Show();
+        if (!sound) Tap(start, "pctSound");
         return start;
     }
 
@@ -115,7 +117,7 @@ public class ClassicGameTests : IDisposable
     [Fact]
     public void C2_Sound_toggle_flips_its_picture_and_reaches_a_game_opened_later()
     {
-        var start = Menu();
+        var start = Menu(true);
         var toggle = Get<PictureBox>(start, "pctSound");
         Tap(toggle);
         Assert.Equal(Pixel(TowersOfHanoi.Properties.Resources.soundoff), Pixel(toggle.Image));
