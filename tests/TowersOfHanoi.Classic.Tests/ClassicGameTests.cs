@@ -182,6 +182,7 @@ public class ClassicGameTests : IDisposable
         Assert.Equal(new[] { 10, 9, 8, 7, 6 }, Get<int[]>(game, "stok1").Take(5));
         Move(game, 5, 1, 3, 2);
         Assert.True(game.IsDisposed);
+        Assert.False(Get<System.Windows.Forms.Timer>(game, "tmr").Enabled, "the clock stops with its form");
         Assert.Null(Open<frmGewonnen>());
     }
 
