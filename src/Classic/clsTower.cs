@@ -61,8 +61,8 @@ namespace TowersOfHanoi
         private int _heightImg1;
         private int _widthSteel;
         private int _heightSteel;
-        private int _ySelectedOffset;
-        private int _yOffset;
+        private int _xSelectedOffset;
+        private int _xOffset;
         clsScaledSize scaleme;
         int _height;
         int _width;
@@ -70,7 +70,7 @@ namespace TowersOfHanoi
 
         /// <summary>
         /// Order matters here. Toren must be set before setImageSizes picks the steel image, and
-        /// _height before it centres the disks vertically. _yOffset is read after setImageSizes, so
+        /// _height before it centres the disks vertically. _xOffset is read after setImageSizes, so
         /// it is the scaled width of disk 1, not the resource width.
         /// </summary>
         public clsTower(int[] stok, int torennr, clsScaledSize scale) 
@@ -83,8 +83,8 @@ namespace TowersOfHanoi
             Toren = torennr;
             setImageSizes();
             // Used as the x position of the picked-up disk in OnPaint.
-            _ySelectedOffset = scaleme.scaleSize(380, "w");
-            _yOffset = img1.Width;
+            _xSelectedOffset = scaleme.scaleSize(380, "w");
+            _xOffset = img1.Width;
             // The array reference is kept, not copied, so changes made by the owner show at the
             // next repaint.
             _stok = stok;
@@ -208,72 +208,72 @@ namespace TowersOfHanoi
                 switch (DrawTempBlock)
                 {
                     case 10:
-                        g.DrawImage(img10, _ySelectedOffset, _yImg10);
+                        g.DrawImage(img10, _xSelectedOffset, _yImg10);
                         break;
                     case 9:
-                        g.DrawImage(img9, _ySelectedOffset, _yImg9);
+                        g.DrawImage(img9, _xSelectedOffset, _yImg9);
                         break;
                     case 8:
-                        g.DrawImage(img8, _ySelectedOffset, _yImg8);
+                        g.DrawImage(img8, _xSelectedOffset, _yImg8);
                         break;
                     case 7:
-                        g.DrawImage(img7, _ySelectedOffset, _yImg7);
+                        g.DrawImage(img7, _xSelectedOffset, _yImg7);
                         break;
                     case 6:
-                        g.DrawImage(img6, _ySelectedOffset, _yImg6);
+                        g.DrawImage(img6, _xSelectedOffset, _yImg6);
                         break;
                     case 5:
-                        g.DrawImage(img5, _ySelectedOffset, _yImg5);
+                        g.DrawImage(img5, _xSelectedOffset, _yImg5);
                         break;
                     case 4:
-                        g.DrawImage(img4, _ySelectedOffset, _yImg4);
+                        g.DrawImage(img4, _xSelectedOffset, _yImg4);
                         break;
                     case 3:
-                        g.DrawImage(img3, _ySelectedOffset, _yImg3);
+                        g.DrawImage(img3, _xSelectedOffset, _yImg3);
                         break;
                     case 2:
-                        g.DrawImage(img2, _ySelectedOffset, _yImg2);
+                        g.DrawImage(img2, _xSelectedOffset, _yImg2);
                         break;
                     case 1:
-                        g.DrawImage(img1, _ySelectedOffset, _yImg1);
+                        g.DrawImage(img1, _xSelectedOffset, _yImg1);
                         break;
                 }
             }
-            // Slot i is drawn at x = _yOffset * i. With disk 1 scaled to 40 wide, slot 3 starts at
+            // Slot i is drawn at x = _xOffset * i. With disk 1 scaled to 40 wide, slot 3 starts at
             // x 120.
             for (int i = 0; i < 10; i++)
             {
                 switch (_stok[i])
                 {
                     case 10:
-                        g.DrawImage(img10, _yOffset * i, _yImg10);
+                        g.DrawImage(img10, _xOffset * i, _yImg10);
                         break;
                     case 9:
-                        g.DrawImage(img9, _yOffset * i, _yImg9);
+                        g.DrawImage(img9, _xOffset * i, _yImg9);
                         break;
                     case 8:
-                        g.DrawImage(img8, _yOffset * i, _yImg8);
+                        g.DrawImage(img8, _xOffset * i, _yImg8);
                         break;
                     case 7:
-                        g.DrawImage(img7, _yOffset * i, _yImg7);
+                        g.DrawImage(img7, _xOffset * i, _yImg7);
                         break;
                     case 6:
-                        g.DrawImage(img6, _yOffset * i, _yImg6);
+                        g.DrawImage(img6, _xOffset * i, _yImg6);
                         break;
                     case 5:
-                        g.DrawImage(img5, _yOffset * i, _yImg5);
+                        g.DrawImage(img5, _xOffset * i, _yImg5);
                         break;
                     case 4:
-                        g.DrawImage(img4, _yOffset * i, _yImg4);
+                        g.DrawImage(img4, _xOffset * i, _yImg4);
                         break;
                     case 3:
-                        g.DrawImage(img3, _yOffset * i, _yImg3);
+                        g.DrawImage(img3, _xOffset * i, _yImg3);
                         break;
                     case 2:
-                        g.DrawImage(img2, _yOffset * i, _yImg2);
+                        g.DrawImage(img2, _xOffset * i, _yImg2);
                         break;
                     case 1:
-                        g.DrawImage(img1, _yOffset * i, _yImg1);
+                        g.DrawImage(img1, _xOffset * i, _yImg1);
                         break;
                 }
             }
