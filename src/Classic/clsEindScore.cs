@@ -45,11 +45,11 @@ namespace TowersOfHanoi
             score = getal.ToString();
         }
         /// <summary>
-        /// Returns the top offset that centers the digit stack, not a length. Each digit's height
+        /// Returns the top offset that centers the digit stack. Each digit's height
         /// is scaled and truncated one by one, exactly as OnPaint advances. Both switches must stay
         /// in step or the stack drifts off center.
         /// </summary>
-        private int CountScoreLength()
+        private int ScoreStackTop()
         {
             int repeat = score.Length;
             int CountLength = 0;
@@ -65,7 +65,7 @@ namespace TowersOfHanoi
                         CountLength = CountLength + scaleme.scaleSize(getal1.Height, "h");
                         break;
                     case "2":
-                        CountLength = CountLength + scaleme.scaleSize(getal2.Height, "h"); ;
+                        CountLength = CountLength + scaleme.scaleSize(getal2.Height, "h");
                         break;
                     case "3":
                         CountLength = CountLength + scaleme.scaleSize(getal3.Height, "h");
@@ -93,8 +93,7 @@ namespace TowersOfHanoi
             // Example: a panel height of 300 and three digits scaled to 40 each give 120, so the
             // stack starts at (300 - 120) / 2 = 90. A stack taller than the panel gives a negative
             // start and is clipped at both ends.
-            int topBegin = (this.Height - CountLength) / 2;
-            return topBegin;
+            return (this.Height - CountLength) / 2;
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -104,11 +103,11 @@ namespace TowersOfHanoi
             int topBegin;
             int repeat = score.Length;
 
-            topBegin = CountScoreLength();
+            topBegin = ScoreStackTop();
 
             // The background goes first, stretched over the whole panel; drawing it after the
             // digits would cover them.
-            des = new Rectangle(0, 0, (int)(this.Width), (int)(this.Height));
+            des = new Rectangle(0, 0, this.Width, this.Height);
             src = new Rectangle(0, 0, ImgBg.Width, ImgBg.Height);
 
             g.DrawImage(ImgBg, des, src, GraphicsUnit.Pixel);
