@@ -36,8 +36,7 @@ namespace TowersOfHanoi
             {
                 scaledSize = originalSize / ratioHeight;
             }
-            int geschaald = (int)scaledSize;
-            return geschaald;
+            return (int)scaledSize;
 
 
         }

@@ -202,7 +202,7 @@ namespace TowersOfHanoi
         void tmr_Tick(object sender, EventArgs e)
         {
             aantalSeconden++;
-            System.Diagnostics.Debug.WriteLine(""+"seconden " + aantalSeconden
+            System.Diagnostics.Debug.WriteLine("seconden " + aantalSeconden
                 + "stappen: " + aantalStappen + "score: " + score);
         }
 
@@ -429,7 +429,7 @@ namespace TowersOfHanoi
             // level 1 with 10 steps deducts 10 * 8 = 80, and level 8 deducts 10 * 1 = 10. Steps
             // and seconds are reset once deducted, so each is charged only once.
             score -= aantalStappen * (aantalLevels - (level - 1));
-            score -= (aantalSeconden);
+            score -= aantalSeconden;
             aantalStappen = 0;
             aantalSeconden = 0;
             scoreObject.setScore(score);

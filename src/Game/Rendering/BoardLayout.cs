@@ -82,11 +82,11 @@ public sealed class BoardLayout
         if (DiskCount <= 1)
             return maxWidth;
         // Width grows linearly with size. With 7 disks, disk 4 gives t = 0.5.
-        float t = (float)(size - 1) / (float)(DiskCount - 1);
+        float t = (float)(size - 1) / (DiskCount - 1);
         return minWidth + (maxWidth - minWidth) * t;
     }
 
-    public float StackTopY(int stackCount) => PegBottom - (stackCount) * DiskHeight;
+    public float StackTopY(int stackCount) => PegBottom - stackCount * DiskHeight;
 
     /// <summary>
     /// Bottom-up row for the disk at the given 0-based index from the top of its stack.

@@ -26,8 +26,7 @@ public sealed class BoardState
         _stacks = stacks;
         // Exposes the live lists as read-only views. They are not copies, so changes made through
         // MutableStack show up here.
-        IReadOnlyList<int>[] snapshot = stacks;
-        Stacks = snapshot;
+        Stacks = stacks;
     }
 
     public static BoardState NewGame(int diskCount, PegIndex start, PegIndex end)
