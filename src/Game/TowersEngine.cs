@@ -22,8 +22,8 @@ public sealed class TowersEngine
     private bool _pendingSolverStep;
 
     public EnginePhase Phase { get; private set; }
-    public BoardState Board { get; private set; } = BoardState.NewGame(7, PegIndex.Left, PegIndex.Right);
-    public long MinimumMoves { get; private set; } = MoveValidator.MinimumMoves(7);
+    public BoardState Board { get; private set; } = BoardState.NewGame(GameSettings.DefaultDisks, PegIndex.Left, PegIndex.Right);
+    public long MinimumMoves { get; private set; } = MoveValidator.MinimumMoves(GameSettings.DefaultDisks);
     public float MoveSeconds { get; set; } = (float)GameSettings.DefaultMoveSeconds;
 
     public DiskMotion? Motion { get; private set; }

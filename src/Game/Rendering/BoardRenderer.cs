@@ -97,7 +97,7 @@ public sealed class BoardRenderer : IDisposable
         if (Theme.Scheme == ColorScheme.Marble)
             DrawMarbleVeins(canvas, baseRect);
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < BoardState.PegCount; i++)
         {
             float x = layout.PegX[i];
             // Hole ovals sit just below the peg foot; pegs are drawn afterwards so each peg covers
@@ -125,7 +125,7 @@ public sealed class BoardRenderer : IDisposable
 
     private void DrawPegs(SKCanvas canvas, BoardLayout layout, TowersEngine engine)
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < BoardState.PegCount; i++)
         {
             var peg = (PegIndex)i;
             float x = layout.PegX[i];
@@ -168,7 +168,7 @@ public sealed class BoardRenderer : IDisposable
     private void DrawSeatedDisks(SKCanvas canvas, BoardLayout layout, TowersEngine engine, int? pointerDisk)
     {
         int? movingDisk = engine.Motion?.Disk;
-        for (int s = 0; s < 3; s++)
+        for (int s = 0; s < BoardState.PegCount; s++)
         {
             var stack = engine.Board.Stacks[s];
             // Index 0 is the top of the stack, so iterating from the end draws bottom disks first
