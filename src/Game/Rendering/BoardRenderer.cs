@@ -131,7 +131,7 @@ public sealed class BoardRenderer : IDisposable
             float x = layout.PegX[i];
             float top = layout.PegTop;
             float bottom = layout.PegBottom;
-            float width = layout.PegRadius;
+            float radius = layout.PegRadius;
             float glow = 0;
             // The legal glow shows only while a disk is held from another peg and the rules allow
             // placing it on the hovered peg.
@@ -147,21 +147,21 @@ public sealed class BoardRenderer : IDisposable
             if (glow > 0.05f)
             {
                 _fill.Color = (IllegalPeg == peg ? Theme.IllegalGlow : Theme.LegalGlow).WithAlpha((byte)(50 + 80 * glow));
-                canvas.DrawRoundRect(x - width * 3.2f, top - width * 2.0f, width * 6.4f, bottom - top + width * 3.0f, width, width, _fill);
+                canvas.DrawRoundRect(x - radius * 3.2f, top - radius * 2.0f, radius * 6.4f, bottom - top + radius * 3.0f, radius, radius, _fill);
             }
 
             using var shader = SKShader.CreateLinearGradient(
-                new SKPoint(x - width, top), new SKPoint(x + width, top),
+                new SKPoint(x - radius, top), new SKPoint(x + radius, top),
                 new[] { Theme.PegDark, Theme.PegHighlight, Theme.PegMid, Theme.PegDark },
                 new[] { 0f, 0.28f, 0.62f, 1f }, SKShaderTileMode.Clamp);
             _fill.Shader = shader;
-            canvas.DrawRoundRect(x - width, top, width * 2, bottom - top, width, width, _fill);
+            canvas.DrawRoundRect(x - radius, top, radius * 2, bottom - top, radius, radius, _fill);
             _fill.Shader = null;
 
             _fill.Color = Theme.PegHighlight;
-            canvas.DrawOval(x, top + width * 0.15f, width * 1.05f, width * 0.55f, _fill);
+            canvas.DrawOval(x, top + radius * 0.15f, radius * 1.05f, radius * 0.55f, _fill);
             _fill.Color = Theme.PegMid;
-            canvas.DrawOval(x, top + width * 0.28f, width * 0.85f, width * 0.38f, _fill);
+            canvas.DrawOval(x, top + radius * 0.28f, radius * 0.85f, radius * 0.38f, _fill);
         }
     }
 
