@@ -12,7 +12,7 @@ namespace TowersOfHanoi
         Image bgimage = Properties.Resources.begin;
         Image newgame = Properties.Resources.newgame;
         Image instr = Properties.Resources.instructionmenu;
-        Image hightscore = Properties.Resources.highscoremenu;
+        Image highscore = Properties.Resources.highscoremenu;
         Image quitgame = Properties.Resources.quit;
 
         PictureBox pctbg = new PictureBox();
@@ -70,9 +70,9 @@ namespace TowersOfHanoi
             pctinstr.Top = scaleme.scaleSize(257, "h");
             pctinstr.SizeMode = PictureBoxSizeMode.StretchImage;
 
-            pcthigh.Image = hightscore;
-            pcthigh.Width = scaleme.scaleSize(hightscore.Width, "w");
-            pcthigh.Height = scaleme.scaleSize(hightscore.Height, "h");
+            pcthigh.Image = highscore;
+            pcthigh.Width = scaleme.scaleSize(highscore.Width, "w");
+            pcthigh.Height = scaleme.scaleSize(highscore.Height, "h");
             pcthigh.Left = scaleme.scaleSize(152, "w");
             pcthigh.Top = scaleme.scaleSize(257, "h");
             pcthigh.SizeMode = PictureBoxSizeMode.StretchImage;
