@@ -13,7 +13,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The classic game's jobs (C1-C8) driven through its forms as the program joins them, then the
+/// The classic game's jobs driven through its forms as the program joins them, then the
 /// rules they rest on. Taps raise the private pictures' and towers' Click events.
 /// </summary>
 public class ClassicGameTests : IDisposable
@@ -63,7 +63,10 @@ public class ClassicGameTests : IDisposable
         Move(game, n - 1, via, to, from);
     }
 
-    /// <summary>Mono's sound player can crash on clicks that overlap, so only C2 keeps sound on.</summary>
+    /// <summary>
+    /// Mono's sound player can crash on clicks that overlap, so only the sound toggle test keeps
+    /// sound on.
+    /// </summary>
     static frmStart Menu(bool sound = false)
     {
         var start = new frmStart();
@@ -101,7 +104,7 @@ public class ClassicGameTests : IDisposable
     }
 
     [Fact]
-    public void C1_Main_opens_the_start_menu()
+    public void Main_opens_the_start_menu()
     {
         int items = 0;
         RunProgram(start =>
@@ -115,7 +118,7 @@ public class ClassicGameTests : IDisposable
     }
 
     [Fact]
-    public void C2_Sound_toggle_flips_its_picture_and_reaches_a_game_opened_later()
+    public void Sound_toggle_flips_its_picture_and_reaches_a_game_opened_later()
     {
         var start = Menu(true);
         var toggle = Get<PictureBox>(start, "pctSound");
@@ -132,7 +135,7 @@ public class ClassicGameTests : IDisposable
     }
 
     [Fact]
-    public void C3_Instructions_tap_starts_the_slideshow_and_a_later_tap_closes_it()
+    public void Instructions_tap_starts_the_slideshow_and_a_later_tap_closes_it()
     {
         var start = Menu();
         Tap(start, "pctinstr");
@@ -148,7 +151,7 @@ public class ClassicGameTests : IDisposable
     }
 
     [Fact]
-    public void C4_New_game_plays_all_eight_levels_then_shows_the_final_score()
+    public void New_game_plays_all_eight_levels_then_shows_the_final_score()
     {
         var game = NewGame(Menu());
         var popup = Get<Panel>(game, "pnlPopup");
@@ -171,7 +174,7 @@ public class ClassicGameTests : IDisposable
     }
 
     [Fact]
-    public void C5_Training_plays_the_chosen_level_only_and_closes_when_solved()
+    public void Training_plays_the_chosen_level_only_and_closes_when_solved()
     {
         Tap(Menu(), "pctnew");
         // Laid out for the maximized window, not the design size.
@@ -187,7 +190,7 @@ public class ClassicGameTests : IDisposable
     }
 
     [Fact]
-    public void C6_Close_button_charges_the_penalty_and_shows_the_score()
+    public void Close_button_charges_the_penalty_and_shows_the_score()
     {
         var game = NewGame(Menu());
         Tap(game, "toren1");
@@ -199,7 +202,7 @@ public class ClassicGameTests : IDisposable
     }
 
     [Fact]
-    public void C7_High_scores_show_the_stored_scores_best_first_from_the_right()
+    public void High_scores_show_the_stored_scores_best_first_from_the_right()
     {
         foreach (int score in new[] { 300, 900, 500 }) new frmGewonnen(score).Dispose();
         var start = Menu();
@@ -212,7 +215,7 @@ public class ClassicGameTests : IDisposable
     }
 
     [Fact]
-    public void C8_Quit_shows_the_closing_screen_which_ends_the_program()
+    public void Quit_shows_the_closing_screen_which_ends_the_program()
     {
         frmEnding ending = null;
         RunProgram(start => { Tap(start, "pctquit"); ending = Open<frmEnding>(); });
